@@ -1,0 +1,14 @@
+using Android.App;
+
+using Plugin.Media.Abstractions;
+
+
+namespace SydeRio
+{
+    /// <summary>
+    /// This type declares no members, so it offers nothing to call.
+    /// </summary>
+    class MessageBox
+    {
+    }
+}
