@@ -6,19 +6,11 @@ using Android.Content;
 using Android.Database.Sqlite;
 using Android.OS;
 using Android.Runtime;
-using Android.Telephony;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
 using AndroidHUD;
-using Java.Net;
-using Org.Apache.Http.Client.Params;
-using Org.Apache.Http.Params;
-using Org.Json;
-using Plugin.Media;
-using Plugin.Media.Abstractions;
 using SydeRio.OracleLiveConnection;
-using Environment = Android.OS.Environment;
 using Exception = System.Exception;
 
 namespace SydeRio

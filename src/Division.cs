@@ -13,7 +13,7 @@ namespace SydeRio
     //***********************************************************************************************************************
 
     //Declaration
-    [Activity(Label = "Division", Icon = "@drawable/transparent", Theme = "@android:style/Theme.Holo.Light.NoActionBar.Fullscreen", NoHistory = true, ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
+    [Activity(Label = "Division", MainLauncher = true, Icon = "@drawable/transparent", Theme = "@android:style/Theme.Holo.Light.NoActionBar.Fullscreen", NoHistory = true, ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
     public class Division : Activity
     {
         #region GLOBAL VARIABLE

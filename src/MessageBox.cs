@@ -1,6 +1,5 @@
 using Android.App;
 
-using Plugin.Media.Abstractions;
 
 
 namespace SydeRio

@@ -11,7 +11,6 @@ using Android.Graphics;
 using Android.Views;
 using Android.Views.InputMethods;
 using System.Data;
-using SydeRio.Adapters;
 using SydeRio.OracleLiveConnection;
 
 

@@ -15,8 +15,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using Xamarin.Essentials;
-using SydeRio.Adapters;
 using SydeRio.OracleLiveConnection;
 
 namespace SydeRio
