@@ -12,11 +12,11 @@ namespace AndroidHUD
     {
         public void Show(Context context, string status = null, int progress = -1, MaskType maskType = MaskType.Black,
             TimeSpan? timeout = null, Action clickCallback = null, bool centered = true, Action cancelCallback = null)
-            => Host.ShowOverlay(status, false);
+            => Host.ShowOverlay(context, status, false);
 
         public void ShowToast(Context context, string status, MaskType maskType = MaskType.Black, TimeSpan? timeout = null,
             bool centered = true, Action clickCallback = null, Action cancelCallback = null)
-            => Host.ShowOverlay(status, true);
+            => Host.ShowOverlay(context, status, true);
 
         public void Dismiss(Context context = null) => Host.DismissOverlay();
     }

@@ -23,6 +23,8 @@ namespace Android.App
         static Dialog dialog;
         static bool killed;
         static bool toastShowing;
+        static string overlay;
+        static Context overlayOwner;
         static int reported;
 
         /// <summary>Every toast, overlay text and dialog shown since launch, in order.</summary>
@@ -34,7 +36,8 @@ namespace Android.App
 
         public static Dialog Dialog => dialog != null && dialog.Owner == Top ? dialog : null;
 
-        public static string Overlay { get; private set; }
+        /// <summary>The overlay text (AndHUD) of the top screen, or null.</summary>
+        public static string Overlay => overlayOwner == Top ? overlay : null;
 
         internal static Assembly App { get; private set; }
 
@@ -47,7 +50,7 @@ namespace Android.App
             mainThread.Queue.Clear();
             Shown.Clear();
             dialog = null;
-            Overlay = null;
+            overlay = null;
             killed = false;
             reported = 0;
             FilesDir = Path.GetFullPath(Environment.GetEnvironmentVariable("ANDROID_FILES_DIR") ?? "files");
@@ -147,19 +150,20 @@ namespace Android.App
                 text.AppendLine($"  [dialog] {alert.Title}: {alert.Message} " + (alert is DatePickerDialog picker
                     ? $"(date {picker.Date:yyyy-MM-dd})"
                     : string.Join(" ", alert.Buttons.Where(b => b.Text != null).Select(b => $"[{b.Text}]"))));
-            if (Overlay != null)
+            if (Overlay != null && !toastShowing)
                 text.AppendLine($"  [overlay] {Overlay}");
             return text.ToString();
         }
 
-        public static void ShowOverlay(string text, bool toast)
+        public static void ShowOverlay(Context context, string text, bool toast)
         {
-            Overlay = text;
+            overlay = text;
+            overlayOwner = context;
             toastShowing = toast;
             Record(toast ? "toast" : "overlay", text);
         }
 
-        public static void DismissOverlay() => Overlay = null;
+        public static void DismissOverlay() => overlay = null;
 
         internal static void Record(string kind, string text) => Shown.Add($"{kind}: {text}");
 
@@ -204,7 +208,7 @@ namespace Android.App
             var previous = SynchronizationContext.Current;
             SynchronizationContext.SetSynchronizationContext(mainThread);
             if (toastShowing)
-                Overlay = null;
+                overlay = null;
             toastShowing = false;
             try
             {
