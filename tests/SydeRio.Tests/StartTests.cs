@@ -75,6 +75,7 @@ namespace SydeRio.Tests
             Assert.Equal(new[] { "1001", "9876500001", "FSE", "FSE", "EMPLOYEE" },
                 Extras("userid", "mobno", "userprofile", "category", "usertype"));
             Assert.Equal(6L, Query("userinfo.db", "SELECT COUNT(*) FROM Spares"));
+            Assert.Equal("1001|1", Query("userinfo.db", "SELECT userid || '|' || loggedIn FROM Userdetails WHERE id = 0"));
         }
 
         [Fact]
