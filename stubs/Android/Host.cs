@@ -20,6 +20,8 @@ namespace Android.App
         static readonly MainThread mainThread = new MainThread();
         static readonly List<Activity> stack = new List<Activity>();
         static Dictionary<int, string> idNames = new Dictionary<int, string>();
+        static Dictionary<string, int> ids;
+        static Dictionary<int, string> layouts;
         static Dialog dialog;
         static bool killed;
         static bool toastShowing;
@@ -57,6 +59,8 @@ namespace Android.App
             Directory.CreateDirectory(FilesDir);
             Application.Context = new Application();
             idNames = Resources("Id").ToDictionary(field => (int)field.GetRawConstantValue(), field => field.Name);
+            ids = idNames.ToDictionary(pair => pair.Value, pair => pair.Key);
+            layouts = Resources("Layout").ToDictionary(field => (int)field.GetRawConstantValue(), field => field.Name);
             var main = app.GetTypes().Single(type => type.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
             Run(() => Start(Application.Context, new Intent(Application.Context, main)));
         }
@@ -198,7 +202,13 @@ namespace Android.App
                 dialog = null;
         }
 
-        internal static IEnumerable<FieldInfo> Resources(string kind) => App.GetTypes()
+        /// <summary>The app's Resource.Id value of an id name.</summary>
+        internal static int Id(string name) => ids[name];
+
+        /// <summary>The app's layout name of a Resource.Layout value.</summary>
+        internal static string Layout(int layout) => layouts[layout];
+
+        static IEnumerable<FieldInfo> Resources(string kind) => App.GetTypes()
             .Where(type => type.Name == kind && type.DeclaringType?.Name == "Resource")
             .SelectMany(type => type.GetFields());
 
@@ -286,8 +296,7 @@ namespace Android.App
 
         internal static View Inflate(Context context, int layout)
         {
-            var name = Host.Resources("Layout").Single(field => (int)field.GetRawConstantValue() == layout).Name;
-            var file = Path.Combine(AppContext.BaseDirectory, "Resources", "layout", name + ".xml");
+            var file = Path.Combine(AppContext.BaseDirectory, "Resources", "layout", Host.Layout(layout) + ".xml");
             return Build(context, XDocument.Load(file).Root);
         }
 
@@ -300,7 +309,7 @@ namespace Android.App
             var view = (View)Activator.CreateInstance(type, context);
             var id = (string)element.Attribute(android + "id");
             if (id != null)
-                view.Id = (int)Host.Resources("Id").Single(field => field.Name == id.Substring(id.IndexOf('/') + 1)).GetRawConstantValue();
+                view.Id = Host.Id(id.Substring(id.IndexOf('/') + 1));
             if (view is TextView textView)
                 textView.Text = (string)element.Attribute(android + "text");
             view.Visibility = (string)element.Attribute(android + "visibility") switch

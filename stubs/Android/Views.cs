@@ -53,15 +53,13 @@ namespace Android.Views
 
         internal ViewGroup Parent { get; set; }
 
-        internal Graphics.Color Background { get; private set; }
-
         public virtual bool PerformClick()
         {
             Click?.Invoke(this, EventArgs.Empty);
             return Click != null;
         }
 
-        public void SetBackgroundColor(Graphics.Color color) => Background = color;
+        public void SetBackgroundColor(Graphics.Color color) { }
 
         public View FindViewById(int id) => Find(id);
 
