@@ -21,6 +21,8 @@ namespace Android.Database
         bool MoveToNext();
 
         string GetString(int columnIndex);
+
+        void Close();
     }
 }
 
@@ -57,6 +59,8 @@ namespace Android.Database.Sqlite
             var where = string.IsNullOrEmpty(whereClause) ? "" : " WHERE " + whereClause;
             return Command($"UPDATE \"{table}\" SET {set}{where}", values, command => command.ExecuteNonQuery());
         }
+
+        public void Close() => connection.Dispose();
 
         public ICursor RawQuery(string sql, string[] selectionArgs) => Command(sql, null, command =>
         {
@@ -123,6 +127,8 @@ namespace Android.Database.Sqlite
             public bool MoveToNext() => Move(position + 1);
 
             public string GetString(int columnIndex) => rows[position][columnIndex];
+
+            public void Close() => rows.Clear();
 
             bool Move(int to)
             {
