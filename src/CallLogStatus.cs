@@ -135,6 +135,7 @@ namespace SydeRio
                     values.Put("loggedIn", 0);
                     string where = "id" + "=" + 0;
                     sqlDB.Update("Userdetails", values, where, null);
+                    sqlDB.Close();
                     StartActivity(typeof(LoginPage));
                     Finish();
                 }
@@ -186,6 +187,9 @@ namespace SydeRio
 
         private void Srv_GetcalllogstatusCompleted(object sender, getcalllogstatusCompletedEventArgs e)
         {
+            // The handler is removed first, whatever the response, and added again on the next
+            // submit.
+            srv.getcalllogstatusCompleted -= Srv_GetcalllogstatusCompleted;
             // Old rows are removed before the new result is read, so a failed or empty response
             // leaves the table empty.
             resulttable.RemoveAllViews();
@@ -264,7 +268,7 @@ namespace SydeRio
                         tableRow.AddView(temptxt2);
                         tableRow.AddView(temptxt3);
 
-                        tableRow.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, 3);
+                        tableRow.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
 
                         Android.Views.View seperator = new Android.Views.View(this);
                         // Height 2 is in raw pixels, not dp, so the dark blue line between rows
@@ -282,10 +286,6 @@ namespace SydeRio
                 {
                     overlay.ShowToast(this, "No new data available", MaskType.Clear, TimeSpan.FromSeconds(3));
                 }
-
-                // The handler is removed here, after a response has been fully handled, and added
-                // again on the next submit.
-                srv.getcalllogstatusCompleted -= Srv_GetcalllogstatusCompleted;
 
             }
             catch (Exception)

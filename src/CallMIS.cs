@@ -113,6 +113,7 @@ namespace SydeRio
                     values.Put("loggedIn", 0);
                     string whereClause = "id=0";
                     sqlDB.Update("Userdetails", values, whereClause, null);//to update the row
+                    sqlDB.Close();
                     // This screen is finished after it opens the login screen, so back from login
                     // does not return here.
                     StartActivity(typeof(LoginPage));
@@ -146,7 +147,6 @@ namespace SydeRio
             categorySummaryList.Add("RE");
             categorySummaryList.Add("RC");
             categorySummaryList.Add("TCE");
-            Service1 srv = new Service1();
             srv.opencallmisAsync(userid);
             srv.opencallmisCompleted += Srv_opencallmisCompleted;
             // The overlay stays up until the completion handler dismisses it, on success or on

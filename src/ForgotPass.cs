@@ -72,6 +72,7 @@ namespace SydeRio
 
         private void Srv_ForgotPasswordCompleted(object sender, OracleLiveConnection.ForgotPasswordCompletedEventArgs e)
         {
+            srv.ForgotPasswordCompleted -= Srv_ForgotPasswordCompleted;
             try
             {
                 var result = e.Result;
@@ -93,8 +94,6 @@ namespace SydeRio
                     var mesg = $"{status}";
                     overlay.ShowToast(this, mesg, MaskType.Clear, TimeSpan.FromSeconds(4), true);
                 }
-
-                srv.ForgotPasswordCompleted -= Srv_ForgotPasswordCompleted;
             }
             catch (Exception)
             {

@@ -108,6 +108,7 @@ namespace SydeRio
         private void Srv_ForgotPasswordValidationCompleted(object sender,
             OracleLiveConnection.ForgotPasswordValidationCompletedEventArgs e)
         {
+            srv.ForgotPasswordValidationCompleted -= Srv_ForgotPasswordValidationCompleted;
             try
             {
                 var result = e.Result;
@@ -125,8 +126,6 @@ namespace SydeRio
                     var mesg = $"{status}";
                     overlay.ShowToast(this, mesg, MaskType.Clear, TimeSpan.FromSeconds(4), true);
                 }
-
-                srv.ForgotPasswordValidationCompleted -= Srv_ForgotPasswordValidationCompleted;
             }
             catch (Exception)
             {
@@ -167,6 +166,7 @@ namespace SydeRio
 
         private void Srv_PasswordResetCompleted(object sender, OracleLiveConnection.PasswordResetCompletedEventArgs e)
         {
+            srv.PasswordResetCompleted -= Srv_PasswordResetCompleted;
             try
             {
                 var resp = e.Result;
@@ -188,8 +188,6 @@ namespace SydeRio
                     overlay.Dismiss();
                     overlay.ShowToast(this, status, MaskType.Clear, TimeSpan.FromSeconds(5), true);
                 }
-
-                srv.PasswordResetCompleted -= Srv_PasswordResetCompleted;
             }
             catch (Exception)
             {

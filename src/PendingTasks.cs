@@ -59,9 +59,9 @@ namespace SydeRio
             layoutchangepassword = FindViewById<LinearLayout>(Resource.Id.layoutchangepassword);
 
             var menu = FindViewById<FlyOutContainer>(Resource.Id.menu);
-            // The home, logout and change-password handlers are attached inside the profile click.
-            // Each one acts only while the fly-out menu is open.
-            FindViewById<View>(Resource.Id.imgProfile).Click += delegate { menu.AnimatedOpened = !menu.AnimatedOpened;
+            // The profile click opens and closes the fly-out menu. The home, logout and
+            // change-password handlers are attached once, and each acts only while the menu is open.
+            FindViewById<View>(Resource.Id.imgProfile).Click += delegate { menu.AnimatedOpened = !menu.AnimatedOpened; };
                 layouthome.Click += delegate
                 {
                     if (menu.AnimatedOpened)
@@ -96,6 +96,7 @@ namespace SydeRio
                         newValues.Put("loggedIn", 0);
                         string sqlWhere = "id=" + 0;
                         sqlDB.Update("Userdetails", newValues, sqlWhere, null);
+                        sqlDB.Close();
 
                         StartActivity(typeof(LoginPage));
                         Finish();
@@ -120,7 +121,6 @@ namespace SydeRio
                         StartActivity(intent);
                     }
                 };
-            };
 
             try
             {

@@ -75,8 +75,8 @@ namespace SydeRio
                 try
                 {
                     srv.validationAsync(mobno, userid, otptxt.Text);
-                    // Each tap adds one subscription. The completion handler removes it after a
-                    // result is handled.
+                    // Each tap adds one subscription. The completion handler removes it first, on
+                    // every result.
                     srv.validationCompleted += Srv_validationCompleted;
                 }
                 catch (Exception)
@@ -100,6 +100,7 @@ namespace SydeRio
 
         private void Srv_validationCompleted(object sender, validationCompletedEventArgs e)
         {
+            srv.validationCompleted -= Srv_validationCompleted;
             try
             {
                 // Result throws if the call failed, so network errors land in the catch below.
@@ -128,7 +129,6 @@ namespace SydeRio
                  
 
                 }
-                srv.validationCompleted -= Srv_validationCompleted;
             }
             catch (Exception)
             {

@@ -66,7 +66,7 @@ namespace SydeRio
                     profile.Click += (sender, e) =>
                     {
                         menu.AnimatedOpened = !menu.AnimatedOpened;
-
+                    };
 
                         layouthome.Click += (s, i) =>
                         {
@@ -102,6 +102,7 @@ namespace SydeRio
                                 var wha = "id=0";
 
                                 sqlDB.Update("Userdetails", loggedin, wha, null);
+                                sqlDB.Close();
 
 
                                 StartActivity(typeof(LoginPage));
@@ -126,7 +127,6 @@ namespace SydeRio
                                 StartActivity(intent1);
                             }
                         };
-                    };
                 }
 
 
@@ -151,6 +151,7 @@ namespace SydeRio
 
         private void SrvOnGetHistoryCompleted(object sender, OracleLiveConnection.getHistoryCompletedEventArgs e)
         {
+            srv.getHistoryCompleted -= SrvOnGetHistoryCompleted;
             try
             {
                 var result = e.Result;
@@ -226,8 +227,6 @@ namespace SydeRio
                     var mesg = "No History Found";
                     overlay.ShowToast(this, mesg, MaskType.Clear, TimeSpan.FromSeconds(6), true);
                 }
-
-                srv.getHistoryCompleted -= SrvOnGetHistoryCompleted;
             }
             catch (Exception)
             {
