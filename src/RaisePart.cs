@@ -77,8 +77,8 @@ namespace SydeRio
             View profile = FindViewById<View>(Resource.Id.imgProfile);
 
             string pathToDatabase = System.IO.Path.Combine(path, "userinfo.db");
-            // The same userinfo.db as the login screen. It is read for the Spares list and written
-            // on logout.
+            // The same userinfo.db as the login screen. It is read for the Spares list, then closed,
+            // and opened again on logout.
             sqlDB = SQLiteDatabase.OpenOrCreateDatabase(pathToDatabase, null);
 
             LinearLayout layouthome, layoutlogout, layoutchangepassword;
@@ -86,7 +86,7 @@ namespace SydeRio
             layoutlogout = FindViewById<LinearLayout>(Resource.Id.layoutlogout);
             layoutchangepassword = FindViewById<LinearLayout>(Resource.Id.layoutchangepassword);
 
-            profile.Click += delegate { menu.AnimatedOpened = !menu.AnimatedOpened;
+            profile.Click += delegate { menu.AnimatedOpened = !menu.AnimatedOpened; };
                 layouthome.Click += delegate
                 {
                     if (menu.AnimatedOpened)
@@ -116,6 +116,7 @@ namespace SydeRio
                         newValues.Put("loggedIn", 0);
                         string sqlWhere = "id=" + 0;
                         sqlDB.Update("Userdetails", newValues, sqlWhere, null);
+                        sqlDB.Close();
 
                         StartActivity(typeof(LoginPage));
                         Finish();
@@ -140,7 +141,6 @@ namespace SydeRio
                         StartActivity(intent);
                     }
                 };
-            };
 
             try
             {
@@ -200,6 +200,8 @@ namespace SydeRio
             }
 
             StopManagingCursor(c);
+            c.Close();
+            sqlDB.Close();
 
             SearchAdapter Adapter = new SearchAdapter(this);
             Adapter.OriginalItems = spinnerData;
@@ -383,35 +385,43 @@ namespace SydeRio
         {
 
             overlay.Dismiss();
-            SendSpareDetails reply = e.Result;
-            var status = reply.status;
-            var message = reply.disp_status;
-            // Only status "S" counts as success and opens SpareSent with the server's display
-            // text. Any other status shows that text and empties the cart, so the parts must be
-            // added again.
-            if (status == "S")
-            {
-                Intent sis = new Intent(this, typeof(SpareSent));
-                sis.PutExtra("mobno", mobno);
-                sis.PutExtra("userid", userid);
-                sis.PutExtra("taskno", taskno);
-                sis.PutExtra("result", message);
-                sis.PutExtra("userprofile", userprofile);
-                sis.PutExtra("category", category);
-                sis.PutExtra("cse_userid", cse_userid);
-                sis.PutExtra("usertype", usertype);
-                sis.PutExtra("contractid", contractid);
-                sis.PutExtra("city", city);
-                StartActivity(sis);
-            }
-            else
-            {
-                overlay.Dismiss();
-                overlay.ShowToast(this, message, AndroidHUD.MaskType.Clear, TimeSpan.FromSeconds(4), true);
-                sparecart.RemoveAllViews();
-            }
-            // The handler is detached after each reply, so the next submit gets one callback.
+            // The handler is detached on each reply, so the next submit gets one callback.
             srv.sendspareorderCompleted -= SrvOnSendsparedtlsCompleted;
+            try
+            {
+                SendSpareDetails reply = e.Result;
+                var status = reply.status;
+                var message = reply.disp_status;
+                // Only status "S" counts as success and opens SpareSent with the server's display
+                // text. Any other status shows that text and empties the cart, so the parts must be
+                // added again.
+                if (status == "S")
+                {
+                    Intent sis = new Intent(this, typeof(SpareSent));
+                    sis.PutExtra("mobno", mobno);
+                    sis.PutExtra("userid", userid);
+                    sis.PutExtra("taskno", taskno);
+                    sis.PutExtra("result", message);
+                    sis.PutExtra("userprofile", userprofile);
+                    sis.PutExtra("category", category);
+                    sis.PutExtra("cse_userid", cse_userid);
+                    sis.PutExtra("usertype", usertype);
+                    sis.PutExtra("contractid", contractid);
+                    sis.PutExtra("city", city);
+                    StartActivity(sis);
+                }
+                else
+                {
+                    overlay.Dismiss();
+                    overlay.ShowToast(this, message, AndroidHUD.MaskType.Clear, TimeSpan.FromSeconds(4), true);
+                    sparecart.RemoveAllViews();
+                }
+            }
+            catch (Exception)
+            {
+                var toast = "Unable to connect to database. Please try again Later. ";
+                overlay.ShowToast(this, toast, AndroidHUD.MaskType.Clear, TimeSpan.FromSeconds(6), true);
+            }
 
         }
 

@@ -153,6 +153,7 @@ namespace SydeRio {
             // does nothing.
             FindViewById(Resource.Id.hamburgermenu_logcall).Click += (sender, e) => {
                 menu.AnimatedOpened = !menu.AnimatedOpened;
+            };
                 // Every screen reached from here gets the same set of extras, since they cannot
                 // recover the user context on their own.
                 layouthome.Click += (s, i) => {
@@ -180,6 +181,7 @@ namespace SydeRio {
                         ab.Put("loggedIn", 0);
                         string where = "id=0";
                         sqlDB.Update("Userdetails",ab , where, null);
+                        sqlDB.Close();
                         StartActivity(typeof(LoginPage));
                         Finish();
                     }
@@ -198,7 +200,6 @@ namespace SydeRio {
                         StartActivity(intent);
                     }
                 };
-            };
 
             try {
                 // With no serial passed in, the user picks from the list of their serials.
@@ -339,10 +340,11 @@ namespace SydeRio {
         }
         /// <summary>
         /// Shows the first row's serial, party name and address, then asks whether that address is
-        /// still correct. The four fields keep their previous values when no rows come back.
+        /// still correct. When no rows come back, a toast says so and nothing else changes.
         /// </summary>
         void Srv_GetprinterdtlsCompleted(object sender, SydeRio.OracleLiveConnection.getprinterdtlsCompletedEventArgs e)
         {
+            srv.getprinterdtlsCompleted -= Srv_GetprinterdtlsCompleted;
             try {
                 FetchPrinterDetails result = e.Result;
                 overlay.Dismiss();
@@ -356,6 +358,11 @@ namespace SydeRio {
                     party_name = ds1.Tables[0].Rows[0]["PARTY_NAME"].ToString();
                     printer_address = ds1.Tables[0].Rows[0]["PRINTER_ADDRESS"].ToString();
                 }
+                else
+                {
+                    overlay.ShowToast(this, "No printer details found.", MaskType.Clear, TimeSpan.FromSeconds(4), true);
+                    return;
+                }
                 // The address comes as one string with '~' between parts. Each part goes on its
                 // own line, so "A~B" becomes "\nA\nB".
                 arr = printer_address.Split('~');
@@ -368,9 +375,9 @@ namespace SydeRio {
 
                 prntrdtlstxt.Visibility = ViewStates.Visible;
                 prntrdtlsedt.Visibility = ViewStates.Visible;
-                imm.HideSoftInputFromInputMethod(prntrdtlsedt.WindowToken, 0);
+                imm.HideSoftInputFromWindow(prntrdtlsedt.WindowToken, 0);
                 Window.SetSoftInputMode(SoftInput.StateHidden);
-                imm.HideSoftInputFromInputMethod(serial_num.WindowToken, 0);
+                imm.HideSoftInputFromWindow(serial_num.WindowToken, 0);
                 Window.SetSoftInputMode(SoftInput.StateHidden);
                 serial_num.SetCursorVisible(false);
                 // The details and address boxes are for display only, so they lose focus and
@@ -380,10 +387,10 @@ namespace SydeRio {
                 prntrdtlsedt.Text = srl_num + "\n" + party_name;
                 addresstxt.Visibility = ViewStates.Visible;
                 addressedt.Visibility = ViewStates.Visible;
-                imm.HideSoftInputFromInputMethod(addressedt.WindowToken, 0);
+                imm.HideSoftInputFromWindow(addressedt.WindowToken, 0);
                 Window.SetSoftInputMode(SoftInput.StateHidden);
-                addresstxt.Focusable = false;
-                addresstxt.SetCursorVisible(false);
+                addressedt.Focusable = false;
+                addressedt.SetCursorVisible(false);
                 addressedt.Text = temp;
                 // Reset so the next lookup starts with an empty address buffer.
                 temp = "";
@@ -395,7 +402,6 @@ namespace SydeRio {
                 // The Yes and No handlers are attached here, each time details arrive.
                 yesbtn.Click += yesbtn_Click;
                 nobtn.Click += nobtn_Click;
-                srv.getprinterdtlsCompleted -= Srv_GetprinterdtlsCompleted;
             }
             catch (Exception) {
                 overlay.Dismiss();
@@ -602,8 +608,8 @@ namespace SydeRio {
         }
         void Newadrresbtn_Click(object sender, EventArgs e)
         {
-            // Fields are only checked for null, so empty text still passes.
-            if (address1edt.Text != null && address2edt.Text != null && address3edt.Text != null && cityedt.Text != null && statedt.Text != null && pincodedt.Text != null)
+            // Every field must hold some text.
+            if (address1edt.Text != "" && address2edt.Text != "" && address3edt.Text != "" && cityedt.Text != "" && statedt.Text != "" && pincodedt.Text != "")
             {
                 overlay.Show(this, "Please Wait...", -1, MaskType.Black);
                 // The three address lines are joined with single spaces, and the country is always
@@ -623,6 +629,7 @@ namespace SydeRio {
         /// </summary>
         void Srv_SendnewcustaddrCompleted(object sender, SydeRio.OracleLiveConnection.sendnewcustaddrCompletedEventArgs e)
         {
+            srv.sendnewcustaddrCompleted -= Srv_SendnewcustaddrCompleted;
             try {
                 AddressChange result = e.Result;
                 string temp = result.status;
@@ -701,8 +708,6 @@ namespace SydeRio {
                     newadrresbtn.Visibility = ViewStates.Gone;
                     overlay.ShowToast(this, temp, MaskType.Clear, TimeSpan.FromSeconds(3), true);
                 }
-                // Detaches only after the response is handled without an exception.
-                srv.sendnewcustaddrCompleted -= Srv_SendnewcustaddrCompleted;
             }
             catch (Exception) {
                 overlay.Dismiss();
@@ -753,7 +758,7 @@ namespace SydeRio {
                 }
 
             }
-            else
+            else if (calltype == "Support")
             {
                 if (moredtlsspnnr.SelectedItem.ToString() == "DISPLAYS ERROR CODE" || moredtlsspnnr.SelectedItem.ToString() == "OTHER")
                 {
@@ -786,6 +791,11 @@ namespace SydeRio {
 
                 }
             }
+            else
+            {
+                overlay.Dismiss();
+                overlay.ShowToast(this, "Please fill all the fields before submitting", MaskType.Clear, TimeSpan.FromSeconds(3), true);
+            }
         }
         /// <summary>
         /// A status of "S" means the call was logged: the form is reset and the service message is
@@ -793,6 +803,7 @@ namespace SydeRio {
         /// </summary>
         void Srv_LogaCallCompleted(object sender, SydeRio.OracleLiveConnection.LogaCallCompletedEventArgs e)
         {
+            srv.LogaCallCompleted -= Srv_LogaCallCompleted;
             try {
                 overlay.Dismiss();
                 LogCall result = e.Result;
@@ -807,7 +818,6 @@ namespace SydeRio {
                 {
                     overlay.ShowToast(this, outmsg, MaskType.Clear, TimeSpan.FromSeconds(6), true);
                 }
-                srv.LogaCallCompleted -= Srv_LogaCallCompleted;
             }
             catch (Exception) {
                 string err = "Unable to connect to database";
@@ -861,6 +871,7 @@ namespace SydeRio {
             useremailtxt.Visibility = ViewStates.Gone;
             temp = "";
             printer_address = "";
+            addrreq = "-1";
             address1txt.Visibility = ViewStates.Gone;
             address2txt.Visibility = ViewStates.Gone;
             address3txt.Visibility = ViewStates.Gone;
