@@ -58,6 +58,7 @@ namespace SydeRio
 
         private void Srv_PasswordResetCompleted(object sender, OracleLiveConnection.PasswordResetCompletedEventArgs e)
         {
+            srv.PasswordResetCompleted -= Srv_PasswordResetCompleted;
             try
             {
                 var status = e.Result.status;
@@ -67,8 +68,6 @@ namespace SydeRio
                 {
                     OpenHome();
                 }
-
-                srv.PasswordResetCompleted -= Srv_PasswordResetCompleted;
             }
             catch (Exception)
             {

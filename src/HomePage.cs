@@ -37,6 +37,7 @@ namespace SydeRio
             values.Put("userid", userid);
             values.Put("loggedIn", 1);
             sqlDB.Replace("Userdetails", null, values);
+            sqlDB.Close();
 
             FindViewById<Button>(Resource.Id.logcallbtn).Click += delegate { Open(typeof(Logcall)); };
             FindViewById<Button>(Resource.Id.calllogstatusbtn).Click += delegate { Open(typeof(CallLogStatus)); };

@@ -63,6 +63,7 @@ namespace SydeRio
 
         private void Srv_LoginCompleted(object sender, OracleLiveConnection.LoginCompletedEventArgs e)
         {
+            srv.LoginCompleted -= Srv_LoginCompleted;
             try
             {
                 user = e.Result;
@@ -76,8 +77,6 @@ namespace SydeRio
                     overlay.Dismiss();
                     overlay.ShowToast(this, user.status, MaskType.Clear, TimeSpan.FromSeconds(4), true);
                 }
-
-                srv.LoginCompleted -= Srv_LoginCompleted;
             }
             catch (Exception)
             {
@@ -90,6 +89,7 @@ namespace SydeRio
         // The spare-parts list is kept in userinfo.db, where RaisePart reads it for its suggestions.
         private void Srv_getsparesCompleted(object sender, OracleLiveConnection.getsparesCompletedEventArgs e)
         {
+            srv.getsparesCompleted -= Srv_getsparesCompleted;
             try
             {
                 var spares = e.Result.spares.Tables[0];
@@ -102,6 +102,7 @@ namespace SydeRio
                     values.Put("DESC", row["DESC"].ToString());
                     sqlDB.Insert("Spares", null, values);
                 }
+                sqlDB.Close();
 
                 overlay.Dismiss();
                 var intent = new Intent(this, typeof(HomePage));
@@ -113,8 +114,6 @@ namespace SydeRio
                 intent.PutExtra("contractid", contractid);
                 intent.PutExtra("city", city);
                 StartActivity(intent);
-
-                srv.getsparesCompleted -= Srv_getsparesCompleted;
             }
             catch (Exception)
             {
