@@ -46,6 +46,12 @@ namespace SydeRio.Tests
 
         protected static void Saw(string text) => Assert.Contains(Host.Shown, shown => shown.Contains(text));
 
+        protected static int Count(string text) => Host.Shown.Count(shown => shown.Contains(text));
+
+        /// <summary>Points the service at its database, or at a folder that doesn't exist so that every call fails.</summary>
+        protected void Reachable(bool reachable) =>
+            Environment.SetEnvironmentVariable("SERVICE_DB", Path.Combine(Folder, reachable ? "" : "missing", "service.db"));
+
         protected static View Cell(string text) => Host.Views().OfType<TextView>().First(v => v.Text == text);
 
         protected static string Number(View view) => (Host.Views().IndexOf(view) + 1).ToString();
@@ -54,7 +60,7 @@ namespace SydeRio.Tests
         protected static string[] Rows(string table) => Children((ViewGroup)Host.Find(table)).OfType<TableRow>()
             .Select(row => string.Join("|", Children(row).OfType<TextView>().Select(cell => cell.Text))).ToArray();
 
-        static View[] Children(ViewGroup group) => Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt).ToArray();
+        protected static View[] Children(ViewGroup group) => Enumerable.Range(0, group.ChildCount).Select(group.GetChildAt).ToArray();
 
         protected static void Employee(string user, string password)
         {

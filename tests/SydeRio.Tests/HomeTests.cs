@@ -33,8 +33,11 @@ namespace SydeRio.Tests
             Host.Tap("changepassbtn");
             Saw("New Password does not match the confirm password field");
             Host.Type("cnfmpassedt", "fresh1");
+            Reachable(false);
             Host.Tap("changepassbtn");
-            Saw("Current password is incorrect");
+            Reachable(true);
+            Host.Tap("changepassbtn");
+            Assert.Equal(1, Count("Current password is incorrect"));
             Assert.IsType<ChangePassword>(Host.Top);
 
             Host.Type("currentpassedt", "ravi123");
@@ -59,9 +62,13 @@ namespace SydeRio.Tests
             Employee("ravi", "ravi123");
             Go(route.Split(','));
             Assert.False(Visible(home));
-            Go(menu, home);
+            Go(menu, menu, menu, home);
             Assert.IsType<HomePage>(Host.Top);
             Assert.Equal(new[] { "1001", "9876500001", "FSE" }, Extras("userid", "mobno", "userprofile"));
+            Host.Back();
+            Assert.True(Host.Ended);
+            Launch();
+            Employee("ravi", "ravi123");
 
             Go(route.Split(','));
             Go(menu, password);

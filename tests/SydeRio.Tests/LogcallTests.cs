@@ -45,8 +45,12 @@ namespace SydeRio.Tests
             Assert.False(Visible("errortxt1"));
             Host.Pick("tonerspnnr", 16);
             Host.Type("errortxt1", "tray jammed");
+            Reachable(false);
             Host.Tap("pagecountbtn");
-            Saw("Task number: 5009");
+            Saw("Unable to connect to database");
+            Reachable(true);
+            Host.Tap("pagecountbtn");
+            Assert.Equal(1, Count("Task number: 5009"));
             Assert.Equal("Toner,PM,Support|OTHER tray jammed", Query("service.db",
                 "SELECT group_concat(task_type) || '|' || max(problem) FROM tasks WHERE task_number > 5006"));
         }
@@ -60,13 +64,22 @@ namespace SydeRio.Tests
             Host.Tap("nobtn");
             Assert.False(Visible("tonerbtn"));
             Host.Type("address1edt", "44 New Street");
+            Host.Type("address2edt", "Block B");
+            Host.Type("address3edt", "Adyar");
             Host.Type("cityedt", "Chennai");
+            Host.Type("stateedt", "Tamil Nadu");
+            Host.Type("pincodeedt", "600020");
             Host.Tap("submitnewcdadrbtn");
             Saw("Success!");
             Go("supportbtn");
             Host.Pick("tonerspnnr", 8);
             Host.Tap("pagecountbtn");
+            LookUp("PRN1001");
+            Go("yesbtn", "supportbtn");
+            Host.Pick("tonerspnnr", 8);
+            Host.Tap("pagecountbtn");
             Assert.Equal("1|PAPER JAM : ", Query("service.db", "SELECT addr_req || '|' || problem FROM tasks WHERE task_number = 5007"));
+            Assert.Equal("-1", Query("service.db", "SELECT addr_req FROM tasks WHERE task_number = 5008"));
             Assert.Equal(1L, Query("service.db", "SELECT COUNT(*) FROM address_requests WHERE address LIKE '44 New Street%'"));
         }
 
@@ -77,11 +90,13 @@ namespace SydeRio.Tests
             Host.Tap("logcallbtn");
             Host.Tap("sbmtbtn");
             Saw("Serial number cannot be empty");
+            LookUp("XYZ9");
+            Saw("No printer details found.");
             LookUp("PRN2002");
-            Go("yesbtn", "tonerbtn", "pagecountbtn");
+            Go("yesbtn", "pagecountbtn", "tonerbtn", "pagecountbtn");
             Saw("Please fill all the fields before submitting");
             Go("supportbtn", "pagecountbtn");
-            Assert.Equal(2, Host.Shown.FindAll(s => s.Contains("Please fill all the fields")).Count);
+            Assert.Equal(3, Count("Please fill all the fields"));
             Assert.Equal(0L, Query("service.db", "SELECT COUNT(*) FROM tasks WHERE task_number > 5006"));
         }
 

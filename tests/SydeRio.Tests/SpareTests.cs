@@ -35,6 +35,10 @@ namespace SydeRio.Tests
         public void Job14_SpareSentShowsTheOrderAndBackOpensItsTask()
         {
             Add("drum", 0);
+            Reachable(false);
+            Go("submit_spare", "Yes");
+            Saw("Unable to connect to database.");
+            Reachable(true);
             Go("submit_spare", "Yes");
             Assert.Equal("Spare order placed for task 5001: DR202 x 1", Text("resultvw"));
             Host.Back();

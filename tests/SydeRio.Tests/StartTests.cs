@@ -45,8 +45,11 @@ namespace SydeRio.Tests
             Host.Tap("Confirmotpbtn");
             Saw("Please enter the OTP");
             Host.Type("OTPtxt", "1111");
+            Reachable(false);
             Host.Tap("Confirmotpbtn");
-            Saw("Invalid OTP");
+            Reachable(true);
+            Host.Tap("Confirmotpbtn");
+            Assert.Equal(1, Count("Invalid OTP"));
             Host.Back();
             Assert.IsType<ASPReg>(Host.Top);
             Assert.Equal(new[] { "3001", null }, Extras("userid", "mobno"));
@@ -69,13 +72,19 @@ namespace SydeRio.Tests
             Login("ravi", "wrong");
             Saw("Invalid username or password");
             Assert.IsType<LoginPage>(Host.Top);
-
+            Reachable(false);
             Login("ravi", "ravi123");
+            Saw("Unable to connect to database.");
+            Reachable(true);
+
+            Host.Tap("loginbtn");
             Assert.IsType<HomePage>(Host.Top);
             Assert.Equal(new[] { "1001", "9876500001", "FSE", "FSE", "EMPLOYEE" },
                 Extras("userid", "mobno", "userprofile", "category", "usertype"));
             Assert.Equal(6L, Query("userinfo.db", "SELECT COUNT(*) FROM Spares"));
             Assert.Equal("1001|1", Query("userinfo.db", "SELECT userid || '|' || loggedIn FROM Userdetails WHERE id = 0"));
+            Host.Back();
+            Assert.True(Host.Ended);
         }
 
         [Fact]

@@ -1,7 +1,8 @@
 using System;
-using System.IO;
 using System.Linq;
 using Android.App;
+using Android.Views;
+using Android.Widget;
 using Xunit;
 
 namespace SydeRio.Tests
@@ -20,13 +21,19 @@ namespace SydeRio.Tests
             Assert.Equal(DateTime.Today.AddDays(-6).ToString("dd-MMM-yyyy"), Text("fromtxt"));
             Host.Tap("submitbtn");
             Assert.Equal(new[] { "PRN2002|5002|Support|Open", "PRN3003|5004|Support|Closed" }, Rows("resulttable"));
+            Assert.All(Children((ViewGroup)Host.Find("resulttable")).OfType<TableRow>(),
+                row => Assert.Equal(ViewGroup.LayoutParams.WrapContent, row.LayoutParameters.Height));
 
             Host.Tap("fromtxt");
             Host.Date(DateTime.Today.AddDays(-30));
             Host.Tap("totxt");
             Host.Date(DateTime.Today.AddDays(-20));
+            Reachable(false);
             Host.Tap("submitbtn");
-            Saw("No new data available");
+            Saw("Unable to connect to database.");
+            Reachable(true);
+            Host.Tap("submitbtn");
+            Assert.Equal(1, Count("No new data available"));
             Assert.Empty(Rows("resulttable"));
         }
 
@@ -82,7 +89,7 @@ namespace SydeRio.Tests
         public void AnUnreachableServiceShowsUnableToConnect()
         {
             Employee("ravi", "ravi123");
-            Environment.SetEnvironmentVariable("SERVICE_DB", Path.Combine(Folder, "missing", "service.db"));
+            Reachable(false);
             Host.Tap("callmisbtn");
             Host.Back();
             Host.Tap("pendingtasksbtn");
@@ -121,8 +128,12 @@ namespace SydeRio.Tests
 
             Host.Back();
             Host.Back();
-            Go("5002", "historybtn", "supportbtn");
-            Saw("No History Found");
+            Go("5002", "historybtn");
+            Reachable(false);
+            Host.Tap("supportbtn");
+            Reachable(true);
+            Host.Tap("supportbtn");
+            Assert.Equal(1, Count("No History Found"));
         }
     }
 }
