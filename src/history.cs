@@ -68,7 +68,7 @@ namespace SydeRio
                         menu.AnimatedOpened = !menu.AnimatedOpened;
                     };
 
-                        layouthome.Click += (s, i) =>
+                        layouthome.Click += (sender, e) =>
                         {
                             if (menu.AnimatedOpened)
                             {
@@ -87,7 +87,7 @@ namespace SydeRio
                                 StartActivity(intent1);
                             }
                         };
-                        layoutlogout.Click += (by, i) =>
+                        layoutlogout.Click += (sender, e) =>
                         {
                             if (menu.AnimatedOpened)
                             {
@@ -99,9 +99,9 @@ namespace SydeRio
                                     loggedin.Put("loggedIn", 0);
                                 }
 
-                                var wha = "id=0";
+                                var whereClause = "id=0";
 
-                                sqlDB.Update("Userdetails", loggedin, wha, null);
+                                sqlDB.Update("Userdetails", loggedin, whereClause, null);
                                 sqlDB.Close();
 
 
@@ -109,7 +109,7 @@ namespace SydeRio
                                 Finish();
                             }
                         };
-                        layoutchangepassword.Click += (@do, i) =>
+                        layoutchangepassword.Click += (sender, e) =>
                         {
                             if (menu.AnimatedOpened)
                             {
@@ -130,7 +130,7 @@ namespace SydeRio
                 }
 
 
-                supportbtn.Click += (e, i) =>
+                supportbtn.Click += (sender, e) =>
                 {
                     type = "Support";
                     try
@@ -167,22 +167,22 @@ namespace SydeRio
                     var layoutParams = new TableRow.LayoutParams(0, ViewGroup.LayoutParams.WrapContent, 1f);
 
 
-                    var start = new TextView[count];
-                    var exceptional = new TextView[count];
-                    var end = new TextView[count];
-                    var startdate = new TextView[count];
+                    var itemdesc = new TextView[count];
+                    var quantity = new TextView[count];
+                    var orderstatus = new TextView[count];
+                    var shipmentdate = new TextView[count];
 
                     for (var i = 0; i < count; i++)
                     {
-                        start[i] = new TextView(this);
-                        exceptional[i] = new TextView(this);
-                        end[i] = new TextView(this);
-                        startdate[i] = new TextView(this);
+                        itemdesc[i] = new TextView(this);
+                        quantity[i] = new TextView(this);
+                        orderstatus[i] = new TextView(this);
+                        shipmentdate[i] = new TextView(this);
 
-                        start[i].Text = ds.Tables[0].Rows[i]["ITEM_DESC"].ToString();
-                        exceptional[i].Text = ds.Tables[0].Rows[i]["REQUIRED_QUANTITY"].ToString();
-                        end[i].Text = ds.Tables[0].Rows[i]["PART_ORDER_STATUS"].ToString();
-                        startdate[i].Text = ds.Tables[0].Rows[i]["ACTUAL_SHIPMENT_DATE"].ToString();
+                        itemdesc[i].Text = ds.Tables[0].Rows[i]["ITEM_DESC"].ToString();
+                        quantity[i].Text = ds.Tables[0].Rows[i]["REQUIRED_QUANTITY"].ToString();
+                        orderstatus[i].Text = ds.Tables[0].Rows[i]["PART_ORDER_STATUS"].ToString();
+                        shipmentdate[i].Text = ds.Tables[0].Rows[i]["ACTUAL_SHIPMENT_DATE"].ToString();
                     }
 
                     for (var i = 0; i < count; i++)
@@ -195,10 +195,10 @@ namespace SydeRio
                         temptxt3 = new TextView(this);
 
 
-                        temptxt.Text = start[i].Text;
-                        temptxt1.Text = exceptional[i].Text;
-                        temptxt2.Text = end[i].Text;
-                        temptxt3.Text = startdate[i].Text;
+                        temptxt.Text = itemdesc[i].Text;
+                        temptxt1.Text = quantity[i].Text;
+                        temptxt2.Text = orderstatus[i].Text;
+                        temptxt3.Text = shipmentdate[i].Text;
 
 
                         temptxt.LayoutParameters = layoutParams;
@@ -241,11 +241,11 @@ namespace SydeRio
         {
             var taskHistory = Intent.GetStringExtra("tskno") ?? "Error occured while retrieving task number";
 
-            var cseid = Intent.GetStringExtra("userid") ?? "Error occured while retrieving user id";
+            var userid = Intent.GetStringExtra("userid") ?? "Error occured while retrieving user id";
 
             overlay.Dismiss();
             var intent = new Intent(this, typeof(TaskDetails));
-            intent.PutExtra("userid", cseid);
+            intent.PutExtra("userid", userid);
             intent.PutExtra("tskno", taskno);
             intent.PutExtra("mobno", mobno);
             intent.PutExtra("userprofile", userprofile);

@@ -156,7 +156,7 @@ namespace SydeRio {
             };
                 // Every screen reached from here gets the same set of extras, since they cannot
                 // recover the user context on their own.
-                layouthome.Click += (s, i) => {
+                layouthome.Click += (sender, e) => {
                     if (menu.AnimatedOpened) {
                         string temp1 = Intent.GetStringExtra("userid") ?? "Error occured while retrieving user id";
                         overlay.Dismiss();
@@ -173,20 +173,20 @@ namespace SydeRio {
                 };
                 // Logout clears the stored login flag on the row with id 0 of the local
                 // Userdetails table before returning to the login screen.
-                layoutlogout.Click += (by, i) => {
+                layoutlogout.Click += (sender, e) => {
                     if (menu.AnimatedOpened) {
                         string path1 = System.IO.Path.Combine(path, "userinfo.db");
                         sqlDB = SQLiteDatabase.OpenOrCreateDatabase(path1, null);
-                        ContentValues ab = new ContentValues();
-                        ab.Put("loggedIn", 0);
+                        ContentValues values = new ContentValues();
+                        values.Put("loggedIn", 0);
                         string where = "id=0";
-                        sqlDB.Update("Userdetails",ab , where, null);
+                        sqlDB.Update("Userdetails", values, where, null);
                         sqlDB.Close();
                         StartActivity(typeof(LoginPage));
                         Finish();
                     }
                 };
-                layoutchangepassword.Click += (@do, i) => {
+                layoutchangepassword.Click += (sender, e) => {
                     if (menu.AnimatedOpened) {
                         string temp1 = Intent.GetStringExtra("userid") ?? "Error occured while retrieving user id";
                         overlay.Dismiss();
