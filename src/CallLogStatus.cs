@@ -211,7 +211,7 @@ namespace SydeRio
 
                     TextView[] serialnumberarray = new TextView[count];
                     TextView[] tasknumberarray = new TextView[count];
-                    TextView[] specautoinsttypearr = new TextView[count];
+                    TextView[] tasktypearray = new TextView[count];
                     TextView[] statusarray = new TextView[count];
 
                     for (int i = 0; i < count; i++)
@@ -219,13 +219,13 @@ namespace SydeRio
                         serialnumberarray[i] = new TextView(this);
                         tasknumberarray[i] = new TextView(this);
                         statusarray[i] = new TextView(this);
-                        specautoinsttypearr[i] = new TextView(this);
+                        tasktypearray[i] = new TextView(this);
 
                         // These column names must match the ones in the returned table, or the
                         // indexer throws. DBNull values become empty text.
                         serialnumberarray[i].Text = ds.Tables[0].Rows[i]["SERIAL_NUMBER"].ToString();
                         tasknumberarray[i].Text = ds.Tables[0].Rows[i]["TASK_NUMBER"].ToString();
-                        specautoinsttypearr[i].Text = ds.Tables[0].Rows[i]["TASK_TYPE"].ToString();
+                        tasktypearray[i].Text = ds.Tables[0].Rows[i]["TASK_TYPE"].ToString();
                         statusarray[i].Text = ds.Tables[0].Rows[i]["TASK_STATUS"].ToString();
                     }
                     for (int i = 0; i < count; i++)
@@ -249,7 +249,7 @@ namespace SydeRio
                         temptxt1.Text = tasknumberarray[i].Text;
                         temptxt1.TextSize = 21;
                         temptxt1.Gravity = GravityFlags.CenterHorizontal;
-                        temptxt2.Text = specautoinsttypearr[i].Text;
+                        temptxt2.Text = tasktypearray[i].Text;
                         temptxt2.TextSize = 21;
                         temptxt2.Gravity = GravityFlags.CenterHorizontal;
                         temptxt3.Text = statusarray[i].Text;

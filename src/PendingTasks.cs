@@ -36,14 +36,14 @@ namespace SydeRio
         EditText temptxt1;
         SQLiteDatabase sqlDB;
         string usertype, contractid, city;
-        public string userids;
+        public string userid;
         string category, cse_userid, userprofile;
         protected override void OnCreate(Bundle savedInstanceState)
         {
 
             // These extras are read once here and passed on to whichever screen is opened next.
             // Missing values fall back to placeholder text or a blank, never null.
-            userids = Intent.GetStringExtra("userid") ?? "Error occured while retrieving user id";
+            userid = Intent.GetStringExtra("userid") ?? "Error occured while retrieving user id";
             userprofile = Intent.GetStringExtra("userprofile") ?? "";
             cse_userid = Intent.GetStringExtra("cse_userid") ?? "";
             category = Intent.GetStringExtra("category") ?? "";
@@ -153,7 +153,7 @@ namespace SydeRio
             }
             else
             {
-                int uid = Convert.ToInt32(userids);
+                int uid = Convert.ToInt32(userid);
                 srv.getPendingTasksAsync(uid, true);
                 srv.getPendingTasksCompleted += Srv_getPendingTasksCompleted;
             }
@@ -182,20 +182,20 @@ namespace SydeRio
                     TableRow.LayoutParams tableRowparams = new TableRow.LayoutParams(0, ViewGroup.LayoutParams.WrapContent, 1.0f);
                     // The rows are first copied into these arrays, which hold the cell text and
                     // labels, and then turned into table rows below.
-                    EditText[] ips = new EditText[count];
-                    EditText[] ips1 = new EditText[count];
-                    TextView[] optn = new TextView[count];
-                    TextView[] optn1 = new TextView[count];
+                    EditText[] tasknumberarray = new EditText[count];
+                    EditText[] customernamearray = new EditText[count];
+                    TextView[] tasklabelarray = new TextView[count];
+                    TextView[] customerlabelarray = new TextView[count];
                     for (int i = 0; i < count; i++)
                     {
-                        ips[i] = new EditText(this);
-                        ips1[i] = new EditText(this);
-                        optn[i] = new TextView(this);
-                        optn1[i] = new TextView(this);
-                        ips[i].Text = ds.Tables[0].Rows[i]["TASK_NUMBER"].ToString();
-                        ips1[i].Text = ds.Tables[0].Rows[i]["INCIDENT_CUSTOMER_NAME"].ToString();
-                        optn[i].Text = "Task Number";
-                        optn1[i].Text = "Customer Name";
+                        tasknumberarray[i] = new EditText(this);
+                        customernamearray[i] = new EditText(this);
+                        tasklabelarray[i] = new TextView(this);
+                        customerlabelarray[i] = new TextView(this);
+                        tasknumberarray[i].Text = ds.Tables[0].Rows[i]["TASK_NUMBER"].ToString();
+                        customernamearray[i].Text = ds.Tables[0].Rows[i]["INCIDENT_CUSTOMER_NAME"].ToString();
+                        tasklabelarray[i].Text = "Task Number";
+                        customerlabelarray[i].Text = "Customer Name";
                     }
 
                     for (int i = 0; i < count; i++)
@@ -215,15 +215,15 @@ namespace SydeRio
                         Window.SetSoftInputMode(SoftInput.StateHidden);
                         temptxt1.Focusable = false;
                         temptxt1.SetCursorVisible(false);
-                        TextView t2 = new TextView(this);
-                        TextView t3 = new TextView(this);
+                        TextView tasklabel = new TextView(this);
+                        TextView customerlabel = new TextView(this);
                         // The view Id is the row index, 0 to count-1.
                         temptxt.Id = i;
-                        temptxt.Text = ips[i].Text;
-                        t2.Text = optn[i].Text;
+                        temptxt.Text = tasknumberarray[i].Text;
+                        tasklabel.Text = tasklabelarray[i].Text;
 
-                        temptxt1.Text = ips1[i].Text;
-                        t3.Text = optn1[i].Text;
+                        temptxt1.Text = customernamearray[i].Text;
+                        customerlabel.Text = customerlabelarray[i].Text;
 
 
                         temptxt.LayoutParameters = tableRowparams;

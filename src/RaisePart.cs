@@ -397,18 +397,18 @@ namespace SydeRio
                 // added again.
                 if (status == "S")
                 {
-                    Intent sis = new Intent(this, typeof(SpareSent));
-                    sis.PutExtra("mobno", mobno);
-                    sis.PutExtra("userid", userid);
-                    sis.PutExtra("taskno", taskno);
-                    sis.PutExtra("result", message);
-                    sis.PutExtra("userprofile", userprofile);
-                    sis.PutExtra("category", category);
-                    sis.PutExtra("cse_userid", cse_userid);
-                    sis.PutExtra("usertype", usertype);
-                    sis.PutExtra("contractid", contractid);
-                    sis.PutExtra("city", city);
-                    StartActivity(sis);
+                    Intent intent = new Intent(this, typeof(SpareSent));
+                    intent.PutExtra("mobno", mobno);
+                    intent.PutExtra("userid", userid);
+                    intent.PutExtra("taskno", taskno);
+                    intent.PutExtra("result", message);
+                    intent.PutExtra("userprofile", userprofile);
+                    intent.PutExtra("category", category);
+                    intent.PutExtra("cse_userid", cse_userid);
+                    intent.PutExtra("usertype", usertype);
+                    intent.PutExtra("contractid", contractid);
+                    intent.PutExtra("city", city);
+                    StartActivity(intent);
                 }
                 else
                 {
