@@ -270,7 +270,7 @@ namespace SydeRio
 
                         tableRow.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.WrapContent);
 
-                        Android.Views.View seperator = new Android.Views.View(this);
+                        View seperator = new View(this);
                         // Height 2 is in raw pixels, not dp, so the dark blue line between rows
                         // gets thinner on denser screens.
                         seperator.LayoutParameters = new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, 2);

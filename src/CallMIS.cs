@@ -82,7 +82,7 @@ namespace SydeRio
             {
                 menu.AnimatedOpened = !menu.AnimatedOpened;
             };
-            (layouthome).Click += delegate
+            layouthome.Click += delegate
             {
                 // The menu items act only while the flyout is open. This keeps a tap on a hidden
                 // item from navigating.
@@ -100,7 +100,7 @@ namespace SydeRio
                     StartActivity(intent);
                 }
             };
-            (layoutlogout).Click += delegate
+            layoutlogout.Click += delegate
             {
                 if (menu.AnimatedOpened == true)
                 {
@@ -120,7 +120,7 @@ namespace SydeRio
                     Finish();
                 }
             };
-            (layoutchangepassword).Click += delegate
+            layoutchangepassword.Click += delegate
             {
                 if (menu.AnimatedOpened == true)
                 {

@@ -130,7 +130,7 @@ namespace SydeRio
                 overlay.Show(this, "Loading Pending Tasks", progress: -1, maskType: AndroidHUD.MaskType.Black);
                 callserv();
             }
-            catch (Exception se)
+            catch (Exception)
             {
                 overlay.Dismiss();
                 var toast = "Unable to connect to database. Please try again Later. ";
@@ -239,7 +239,7 @@ namespace SydeRio
                         table.AddView(tableRow);
                         // Only the task-number cell opens the task. Its text becomes the "tskno"
                         // extra in EditText_Click.
-                        temptxt.Click += new EventHandler(EditText_Click);
+                        temptxt.Click += EditText_Click;
                         overlay.Dismiss();
                     }
                 }
@@ -254,7 +254,7 @@ namespace SydeRio
                 // the same result to it twice.
                 srv.getPendingTasksCompleted -= Srv_getPendingTasksCompleted;
             }
-            catch (Exception se)
+            catch (Exception)
             {
                 overlay.Dismiss();
                 var toast = "Unable to connect to database. Please try again Later. ";
@@ -296,7 +296,6 @@ namespace SydeRio
         void EditText_Click(object sender, EventArgs e)
         {
             EditText txt = (EditText)sender;
-            var txt_id = txt.Id;
             var txt_text = txt.Text;
             var userid = Intent.GetStringExtra("userid") ?? "Error occured while retrieving user id";
 

@@ -150,7 +150,7 @@ namespace SydeRio
                 call_load();
                 overlay.Dismiss();
             }
-            catch (Exception se)
+            catch (Exception)
             {
                 overlay.Dismiss();
                 var toast = "Unable to connect to database. Please try again Later. ";
@@ -287,14 +287,14 @@ namespace SydeRio
         {
             Spinner item = (Spinner)sender;
             var sno = item.Id;
-            var selected_text = (item.SelectedItem).ToString();
+            var selected_text = item.SelectedItem.ToString();
         }
 
         private void Btnremove_Click(object sender, EventArgs e)
         {
             int buttonId = ((Button)sender).Id;
             // This relies on the row and its Remove button carrying the same Id.
-            TableRow rw = (TableRow)sparecart.FindViewById(buttonId); ;
+            TableRow rw = (TableRow)sparecart.FindViewById(buttonId);
             sparecart.RemoveView(rw);
             // The cart heading is hidden again once the last row is removed.
             if (sparecart.ChildCount == 0)
@@ -324,14 +324,13 @@ namespace SydeRio
                 {
                     TableRow row = (TableRow)v;
 
-                    int columnCount = row.ChildCount;
 
                     EditText itemtxt = row.GetChildAt(0) as EditText;
                     Spinner qtyspinner = row.GetChildAt(1) as Spinner;
                     // Only the code before "||" is sent, the same split as in Additem_Click.
                     string itemcode = Regex.Split(itemtxt.Text, Regex.Escape("||"))[0];
                     itemarry[i] = itemcode;
-                    qtyarry[i] = (qtyspinner.SelectedItem).ToString();
+                    qtyarry[i] = qtyspinner.SelectedItem.ToString();
                 }
             }
             totitem = string.Join(",", itemarry);

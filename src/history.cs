@@ -95,9 +95,7 @@ namespace SydeRio
                                 sqlDB = SQLiteDatabase.OpenOrCreateDatabase(filename, null);
 
                                 var loggedin = new ContentValues();
-                                {
-                                    loggedin.Put("loggedIn", 0);
-                                }
+                                loggedin.Put("loggedIn", 0);
 
                                 var whereClause = "id=0";
 
@@ -239,7 +237,6 @@ namespace SydeRio
 
         public override void OnBackPressed()
         {
-            var taskHistory = Intent.GetStringExtra("tskno") ?? "Error occured while retrieving task number";
 
             var userid = Intent.GetStringExtra("userid") ?? "Error occured while retrieving user id";
 

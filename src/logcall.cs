@@ -246,14 +246,14 @@ namespace SydeRio {
             catch (Exception) {
                 overlay.Dismiss();
                 string err = "Unable to connect to database. Please try again Later. ";
-                global::Android.Widget.Toast.MakeText(this, err, ToastLength.Long).Show();
+                Toast.MakeText(this, err, ToastLength.Long).Show();
             }
         }
         /// <summary>
         /// Fills the serial autocomplete from the first table's SERIAL_NUMBER column. With zero
         /// rows, the submit button is hidden and a toast is shown instead.
         /// </summary>
-        void srv_getuserserialnumbersCompleted(object sender, SydeRio.OracleLiveConnection.getuserserialnumbersCompletedEventArgs e)
+        void srv_getuserserialnumbersCompleted(object sender, getuserserialnumbersCompletedEventArgs e)
         {
             try {
                 FetchSerialNumbers result = e.Result;
@@ -292,7 +292,7 @@ namespace SydeRio {
             {
                 overlay.Dismiss();
                 string err = "Unable to connect to database. Please try again Later. ";
-                global::Android.Widget.Toast.MakeText(this, err, ToastLength.Long).Show();
+                Toast.MakeText(this, err, ToastLength.Long).Show();
             }
         }
         /// <summary>
@@ -304,7 +304,7 @@ namespace SydeRio {
             if (serial_num.Text == " " || serial_num.Text == "" || serial_num.Text == null)
             {
                 string temp = "Serial number cannot be empty ";
-                global::Android.Widget.Toast.MakeText(this, temp, ToastLength.Long).Show();
+                Toast.MakeText(this, temp, ToastLength.Long).Show();
             }
             else {
                 try {
@@ -342,7 +342,7 @@ namespace SydeRio {
         /// Shows the first row's serial, party name and address, then asks whether that address is
         /// still correct. When no rows come back, a toast says so and nothing else changes.
         /// </summary>
-        void Srv_GetprinterdtlsCompleted(object sender, SydeRio.OracleLiveConnection.getprinterdtlsCompletedEventArgs e)
+        void Srv_GetprinterdtlsCompleted(object sender, getprinterdtlsCompletedEventArgs e)
         {
             srv.getprinterdtlsCompleted -= Srv_GetprinterdtlsCompleted;
             try {
@@ -559,7 +559,7 @@ namespace SydeRio {
         /// Shows the free-text box for "DISPLAYS ERROR CODE" and "OTHER". For any other choice it
         /// hides the box and clears its text, so stale text is not sent.
         /// </summary>
-        void spinner_ItemSelected(object sender, global::Android.Widget.AdapterView.ItemSelectedEventArgs e)
+        void spinner_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             if (moredtlsspnnr.SelectedItem.ToString() == "DISPLAYS ERROR CODE" || moredtlsspnnr.SelectedItem.ToString() == "OTHER")
             {
@@ -627,7 +627,7 @@ namespace SydeRio {
         /// opens with no type selected. On any other status, the status text itself is shown as the
         /// message.
         /// </summary>
-        void Srv_SendnewcustaddrCompleted(object sender, SydeRio.OracleLiveConnection.sendnewcustaddrCompletedEventArgs e)
+        void Srv_SendnewcustaddrCompleted(object sender, sendnewcustaddrCompletedEventArgs e)
         {
             srv.sendnewcustaddrCompleted -= Srv_SendnewcustaddrCompleted;
             try {
@@ -801,7 +801,7 @@ namespace SydeRio {
         /// A status of "S" means the call was logged: the form is reset and the service message is
         /// shown. Any other status shows the message and keeps the form for correction.
         /// </summary>
-        void Srv_LogaCallCompleted(object sender, SydeRio.OracleLiveConnection.LogaCallCompletedEventArgs e)
+        void Srv_LogaCallCompleted(object sender, LogaCallCompletedEventArgs e)
         {
             srv.LogaCallCompleted -= Srv_LogaCallCompleted;
             try {
@@ -936,7 +936,7 @@ namespace SydeRio {
             {
                 // A fresh row view is inflated on every call, and convertView is not reused.
                 convertView = View.Inflate(context, Resource.Layout.search_completion_item_layout, null);
-                convertView.FindViewById<TextView>(Resource.Id.resSug).Text = OriginalItems[position].ToString();
+                convertView.FindViewById<TextView>(Resource.Id.resSug).Text = OriginalItems[position];
                 return convertView;
             }
             /// <summary>
