@@ -11,7 +11,7 @@ namespace SydeRio.Tests
         [InlineData("calllogstatusbtn", typeof(CallLogStatus))]
         [InlineData("callmisbtn", typeof(CallMIS))]
         [InlineData("pendingtasksbtn", typeof(PendingTasks))]
-        public void Job6_HomeMenuOpensEachScreenWithTheSessionExtras(string button, Type screen)
+        public void HomeMenuOpensEachScreenWithTheSessionExtras(string button, Type screen)
         {
             Employee("ravi", "ravi123");
             Host.Tap(button);
@@ -21,7 +21,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job15_ChangePasswordChecksTheCurrentPassword()
+        public void ChangePasswordChecksTheCurrentPassword()
         {
             Employee("ravi", "ravi123");
             Go("callmisbtn", "menuButton", "layoutchangepassword");
@@ -57,7 +57,7 @@ namespace SydeRio.Tests
         [InlineData("pendingtasksbtn,5001,raisepartbtn", "imgProfile", "layouthome", "layoutchangepassword", "layoutlogout")]
         [InlineData("logcallbtn", "hamburgermenu_logcall", "layouthome_footerlogcall", "layoutchangepswrd_footerlogcall",
             "layoutlogout_footerlogcall")]
-        public void Job16_FlyoutMenuGoesHomeChangesPasswordAndLogsOut(string route, string menu, string home, string password, string logout)
+        public void FlyoutMenuGoesHomeChangesPasswordAndLogsOut(string route, string menu, string home, string password, string logout)
         {
             Employee("ravi", "ravi123");
             Go(route.Split(','));
@@ -83,7 +83,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job17_CsePicksAnEngineerAndSeesTheirPendingTasks()
+        public void CsePicksAnEngineerAndSeesTheirPendingTasks()
         {
             Employee("suresh", "suresh123");
             Host.Tap("pendingtasksbtn");

@@ -7,7 +7,7 @@ namespace SydeRio.Tests
     public class LogcallTests : AppTest
     {
         [Fact]
-        public void Job7_TonerPmAndSupportCallsAreLoggedForTheChosenSerial()
+        public void TonerPmAndSupportCallsAreLoggedForTheChosenSerial()
         {
             Employee("ravi", "ravi123");
             Host.Tap("logcallbtn");

@@ -14,7 +14,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job13_RaisePartOrdersTheCartAndHistoryListsIt()
+        public void RaisePartOrdersTheCartAndHistoryListsIt()
         {
             Add("TONER", 0);
             Add("fuser", 0);
@@ -32,7 +32,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job14_SpareSentShowsTheOrderAndBackOpensItsTask()
+        public void SpareSentShowsTheOrderAndBackOpensItsTask()
         {
             Add("drum", 0);
             Reachable(false);

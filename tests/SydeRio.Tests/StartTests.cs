@@ -9,7 +9,7 @@ namespace SydeRio.Tests
     public class StartTests : AppTest
     {
         [Fact]
-        public void Job1_DivisionOpensEmployeeOrCustomerAndBackAsksToExit()
+        public void DivisionOpensEmployeeOrCustomerAndBackAsksToExit()
         {
             Host.Tap("empbtn");
             Assert.IsType<LoginPage>(Host.Top);
@@ -32,7 +32,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job2_CustomerRegistersWithTheOtpTheServiceSent()
+        public void CustomerRegistersWithTheOtpTheServiceSent()
         {
             Host.Tap("customerbtn");
             Host.Type("contractidedt", "CT100");
@@ -64,7 +64,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job3_EmployeeLogsInAndTheSparesAreStored()
+        public void EmployeeLogsInAndTheSparesAreStored()
         {
             Host.Tap("empbtn");
             Host.Tap("loginbtn");
@@ -88,7 +88,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job4_ForgotPasswordSendsACodeForAKnownUsername()
+        public void ForgotPasswordSendsACodeForAKnownUsername()
         {
             Go("empbtn", "forgotpass");
             Host.Tap("gobtn");
@@ -108,7 +108,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job5_TheResetCodeLetsTheUserSetANewPassword()
+        public void TheResetCodeLetsTheUserSetANewPassword()
         {
             Go("empbtn", "forgotpass");
             var code = ResetCode("ravi");

@@ -10,7 +10,7 @@ namespace SydeRio.Tests
     public class TaskTests : AppTest
     {
         [Fact]
-        public void Job8_CallLogStatusListsTheUsersCallsInTheDateRange()
+        public void CallLogStatusListsTheUsersCallsInTheDateRange()
         {
             Employee("ravi", "ravi123");
             Host.Tap("calllogstatusbtn");
@@ -38,7 +38,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job9_CallMisShowsTheFiguresOfTheChosenCategory()
+        public void CallMisShowsTheFiguresOfTheChosenCategory()
         {
             Employee("ravi", "ravi123");
             Host.Tap("callmisbtn");
@@ -51,7 +51,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job10_PendingTasksListsTheEngineersOpenTasks()
+        public void PendingTasksListsTheEngineersOpenTasks()
         {
             Employee("ravi", "ravi123");
             Host.Tap("pendingtasksbtn");
@@ -97,7 +97,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job11_TaskDetailsOpensHistoryAndRaisePartForItsTask()
+        public void TaskDetailsOpensHistoryAndRaisePartForItsTask()
         {
             Employee("ravi", "ravi123");
             Go("pendingtasksbtn", "5001");
@@ -116,7 +116,7 @@ namespace SydeRio.Tests
         }
 
         [Fact]
-        public void Job12_HistoryListsTheTasksPartOrders()
+        public void HistoryListsTheTasksPartOrders()
         {
             Employee("ravi", "ravi123");
             Go("pendingtasksbtn", "5001", "historybtn");
